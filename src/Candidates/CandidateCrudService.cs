@@ -35,6 +35,7 @@ public sealed class CandidateCrudService : CrudServiceBase<Candidate, Guid, Cand
 
     protected override Task ApplyUpdateAsync(Candidate entity, CandidateInput input, CancellationToken ct)
     {
+        entity.Update(input.FirstName.Trim(), input.LastName.Trim(), NormalizeEmail(input.Email));
         return Task.CompletedTask;
     }
 

@@ -13,4 +13,11 @@ public sealed class Candidate
         LastName = lastName;
         Email = email;
     }
+
+    public void Update(string firstName, string lastName, string email)
+    {
+        FirstName = firstName;
+        LastName = lastName;
+        Email = email;
+    }
 }
